@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class GUIDance
+{
+	public int ButtonsSize = 50;
+	public int OffsetHorisontal = 10;
+	public int OffsetVertical = 5;
+	public int OffsetBetweenButtons = 3;
+	int numberOfButtons = 5;
+	int curentScale = 0;
+
+	bool show = false;
+
+	public delegate void DelegateInt (int index);
+	public event DelegateInt EventMovementSelected;
+
+	void Start () 
+	{		
+	}
+	
+	void UpdateMy () 
+	{
+	}
+
+	void RootOnGUI()
+	{
+		UpdateMy ();
+		MyGUI.MySkin.Instance.Apply ();
+	}
+	void ShiftScaleLeft()
+	{
+		
+		curentScale -= numberOfButtons;
+		if (curentScale < 0) 
+		{
+			curentScale = 5;
+		}
+	}
+	void ShiftScaleRight()
+	{
+		
+		curentScale += numberOfButtons;
+		if (curentScale > 5) 
+		{
+			curentScale = 0;
+		}
+	}
+
+
+
+	public void Show()
+	{
+		if (show)
+			return;
+		show = true;
+		Root.Instance.EventRootOnGUI += RootOnGUI;		
+	}
+	public void Hide () 
+	{
+		if (!show)
+			return;
+		show = false;
+		Root.Instance.EventRootOnGUI -= RootOnGUI;		
+	}
+}

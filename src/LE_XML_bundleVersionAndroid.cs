@@ -1,0 +1,20 @@
+/// <summary>
+/// Key names are looked up by their text, so renaming a member breaks its lookup.
+/// </summary>
+public enum LE_XML_bundleVersionAndroid
+{
+	IMPARTANT_STR = 0,
+	IMPARTANT_STR_WEB = 1,
+	ENTER_GAME = 2,
+	LOADING_VERSION_INFO = 3,
+	ERROR_WITH_FOLLOWING_CODES = 4,
+	SEND_MAIL_IF_YOU_ARE_INTERESTED = 5,
+	ERROR_WITHOUT_CODE = 6,
+	CANT_CHECK_VERSION_BECAUSE_INTERNET_IS_OFF = 7,
+	YOU_HAVE_LATEST_VERSION = 8,
+	ON_SITE_IS_LATEST_VERSION = 9,
+	YOU_HAVE_OLD_VERSION_PLEASE_UPDATE = 10,
+	OLD_VERSION_ON_SITE_TELL_DEVELOPERS = 11,
+	UPDATE = 12,
+	LATER = 13,
+}
