@@ -20,6 +20,23 @@ public class GUIDance
 	
 	void UpdateMy () 
 	{
+		Rect rect = new Rect(OffsetHorisontal, OffsetVertical, ButtonsSize, ButtonsSize);
+		if (GUI.Button(rect, "<"))
+			ShiftScaleLeft();
+
+		for (int i = curentScale; i < curentScale + numberOfButtons; i++)
+		{
+			rect.x += ButtonsSize + OffsetBetweenButtons;
+			if (GUI.Button(rect, i.ToString()))
+			{
+				if (EventMovementSelected != null)
+					EventMovementSelected(i);
+			}
+		}
+
+		rect.x += ButtonsSize + OffsetBetweenButtons;
+		if (GUI.Button(rect, ">"))
+			ShiftScaleRight();
 	}
 
 	void RootOnGUI()

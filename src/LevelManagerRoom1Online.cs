@@ -29,6 +29,12 @@ public class LevelManagerRoom1Online : MonoBehaviour {
 	{
 		instance = this;
 	}
+
+	void OnGUI()
+	{
+		if (!PhotonForAndroid.GUIEnterName.Instance.wasEntaredName)
+			PhotonForAndroid.GUIEnterName.Instance.OnGUIMy();
+	}
 	
 	// Update is called once per frame
 	void Update () 

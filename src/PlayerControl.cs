@@ -88,6 +88,8 @@ public class PlayerControl : MonoBehaviour
     public int downHorAngleLimiter = 15;
     public int upHorAngleLimiter = 25;
 
+    GUIControlls guiControlls = new GUIControlls();
+
 
     void Start ()
 	{
@@ -98,6 +100,11 @@ public class PlayerControl : MonoBehaviour
         targetMovePosition= transform.position;
 
         curentCamPivitPointPos = cameraPivitPointObj.transform.localPosition;
+
+        guiControlls.EventButtonPressdLeft += SimulateKeyA;
+        guiControlls.EventButtonPressdRight += SimulateKeyD;
+        guiControlls.EventButtonPressdTop += SimulateKeyW;
+        guiControlls.Show();
     }
 
 	

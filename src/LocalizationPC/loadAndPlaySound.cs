@@ -5,8 +5,8 @@ using System.Collections;
 namespace LocalizationPC
 {
 	/// <summary>
-	/// Only DownloadSoundFromFolder and PlayAudioClip have bodies here, and nothing in this class
-	/// starts the coroutine.
+	/// Loads a sound from the language folder and plays it on a helper object; Root runs the
+	/// download coroutine.
 	/// </summary>
 	public class LoadAndPlaySound
 	{
@@ -20,15 +20,25 @@ namespace LocalizationPC
 
 		public void InitAutoFlag()
 		{
+			if (objHelper == null)
+			{
+				objHelper = new GameObject("[helper]LoadAndPlaySound");
+				audioSource = objHelper.AddComponent<AudioSource>();
+				monoBehaviourROOT = Root.Instance;
+			}
 		}
 
 		public void LoadFromPath(string _soundPathName)
 	    {
+			InitAutoFlag();
+			loadingFinishedOrError = false;
+			// The language folder is relative to the game's folder, the parent of dataPath.
+			monoBehaviourROOT.StartCoroutine(DownloadSoundFromFolder("file://" + Application.dataPath + "/../" + LanguargeFolder + _soundPathName));
 	    }
 
 	    public bool IsPlayingNow()
 	    {
-	        return false;
+	        return audioSource != null && audioSource.isPlaying;
 	    }
 		
 	    // Downloading audio file and play it after downloading finish
