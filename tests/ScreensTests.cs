@@ -199,7 +199,7 @@ public class ScreensTests : GameTest
     public void BadVersionOrFailingServerShowsTheErrorAndPostsIt(int status, string version, string code)
     {
         using Proxy server = CheckVersion(status, version);
-        Until(() => Drawn("The version check failed with the codes: " + code) && server.Reports.Count > 0);
+        Until(() => Drawn("The version check failed with the codes: " + code) && server.Reports.Any(report => report.StartsWith("text=" + code)));
         Settle();
         Assert.Single(server.Reports, report => report.StartsWith("text=" + code));
         Assert.True(Button("Enter game"));
