@@ -20,7 +20,6 @@ namespace ExitGames.Client.Photon
     public struct SendOptions
     {
         public bool Reliability;
-        public static readonly SendOptions SendReliable = new SendOptions { Reliability = true };
         public static readonly SendOptions SendUnreliable = new SendOptions { Reliability = false };
     }
 }
@@ -38,9 +37,7 @@ namespace Photon.Realtime
 
     public enum ReceiverGroup
     {
-        Others,
-        All,
-        MasterClient
+        Others
     }
 
     public class RaiseEventOptions

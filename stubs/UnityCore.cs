@@ -241,7 +241,6 @@ public class Transform : Component
     }
 
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-    public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
     public Vector3 forward => rotation * Vector3.forward;
 
     /// <summary>Moves along the object's own axes.</summary>

@@ -77,18 +77,14 @@ public static class Engine
         touchesNext = null;
         Input.axes = axesNext;
         axesNext = new();
-        Input.mouseDown = Input.mouseUp = false;
+        Input.mouseDown = false;
         List<Event> events = queuedEvents;
         queuedEvents = new();
         foreach (Event e in events)
         {
             Input.mouse = new Vector3(e.mousePosition.x, Screen.height - e.mousePosition.y, 0);
             if (e.type == EventType.MouseDown && !Input.mouseHeld) Input.mouseDown = Input.mouseHeld = true;
-            if (e.type == EventType.MouseUp && Input.mouseHeld)
-            {
-                Input.mouseUp = true;
-                Input.mouseHeld = false;
-            }
+            if (e.type == EventType.MouseUp) Input.mouseHeld = false;
         }
         GUI.typed = typedNext;
         typedNext = null;
@@ -291,7 +287,7 @@ public static class Engine
         keysNext.Clear();
         Input.held = new();
         Input.heldBefore = new();
-        Input.mouseHeld = Input.mouseDown = Input.mouseUp = false;
+        Input.mouseHeld = Input.mouseDown = false;
         Input.mouse = Vector3.zero;
         Input.touchList = new Touch[0];
         Input.axes = new();

@@ -24,7 +24,7 @@ public struct Touch
 public static class Input
 {
     internal static HashSet<KeyCode> held = new(), heldBefore = new();
-    internal static bool mouseHeld, mouseDown, mouseUp;
+    internal static bool mouseHeld, mouseDown;
     internal static Vector3 mouse;
     internal static Touch[] touchList = new Touch[0];
     internal static Dictionary<string, float> axes = new();
@@ -33,9 +33,7 @@ public static class Input
     public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !heldBefore.Contains(key);
     public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && heldBefore.Contains(key);
 
-    public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
     public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-    public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 
     /// <summary>Pixels from the bottom-left corner.</summary>
     public static Vector3 mousePosition => mouse;

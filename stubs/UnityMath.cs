@@ -29,7 +29,6 @@ public struct Vector3
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 forward => new Vector3(0, 0, 1);
-    public static Vector3 up => new Vector3(0, 1, 0);
 
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -180,7 +179,5 @@ public struct Color
 public static class Mathf
 {
     public static float Abs(float f) => Math.Abs(f);
-    public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-    public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+    public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 }
