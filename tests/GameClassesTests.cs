@@ -41,22 +41,6 @@ public class GameClassesTests : GameTest
         Assert.Equal("room1", Application.loadedLevelName);
     }
 
-    static GameObject SpawnInRoom()
-    {
-        Engine.LoadScene("room1");
-        Until(() => GameObject.Find("Player") != null);
-        return GameObject.Find("Player");
-    }
-
-    static GameObject OtherPlayersCopy(int viewID)
-    {
-        GameObject copy = PhotonNetwork.PrefabPool.Instantiate("PhotonForAndroid/photonPlayer", Vector3.zero, Quaternion.identity);
-        copy.GetComponent<PhotonView>().ViewID = viewID;
-        copy.GetComponent<PhotonView>().IsMine = false;
-        Frames(1);
-        return copy;
-    }
-
     [Fact]
     public void AnimationPlaysOnEveryCopyOfThePlayer()
     {

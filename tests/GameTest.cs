@@ -57,6 +57,24 @@ public abstract class GameTest : IDisposable
         return Engine.Drawn.Any(control => control.Text.Contains(text));
     }
 
+    /// <summary>Loads room1 and waits for the local player to be spawned.</summary>
+    protected static GameObject SpawnInRoom()
+    {
+        Engine.LoadScene("room1");
+        Until(() => GameObject.Find("Player") != null);
+        return GameObject.Find("Player");
+    }
+
+    /// <summary>The copy of a player that another player's client holds.</summary>
+    protected static GameObject OtherPlayersCopy(int viewID)
+    {
+        GameObject copy = PhotonNetwork.PrefabPool.Instantiate("PhotonForAndroid/photonPlayer", Vector3.zero, Quaternion.identity);
+        copy.GetComponent<PhotonView>().ViewID = viewID;
+        copy.GetComponent<PhotonView>().IsMine = false;
+        Frames(1);
+        return copy;
+    }
+
     protected static T Find<T>(string name) where T : Component
     {
         return GameObject.Find(name).GetComponent<T>();

@@ -343,13 +343,8 @@ public class LibraryTests : GameTest
         DressIndices(1, 0, 1, 0);
         try
         {
-            Engine.LoadScene("room1");
-            Until(() => GameObject.Find("Player") != null);
-            GameObject player = GameObject.Find("Player");
-            GameObject copy = PhotonNetwork.PrefabPool.Instantiate("PhotonForAndroid/photonPlayer", Vector3.zero, Quaternion.identity);
-            copy.GetComponent<PhotonView>().ViewID = player.GetComponent<PhotonView>().ViewID;
-            copy.GetComponent<PhotonView>().IsMine = false;
-            Frames(1);
+            GameObject player = SpawnInRoom();
+            GameObject copy = OtherPlayersCopy(player.GetComponent<PhotonView>().ViewID);
 
             foreach (GameObject avatar in new[] { player, copy })
             {

@@ -37,30 +37,32 @@ public class StartTests : GameTest
         }
     }
 
-    /// <summary>From the dress-up screen with the second hair into the room, through the name screen.</summary>
-    public static GameObject EnterRoom(string name)
+    /// <summary>From the dress-up screen with the second hair into the room, up to the name screen.</summary>
+    static GameObject ReachRoom()
     {
         Engine.LoadScene("character_settings");
         Frames(2);
         Do("click > 4", "click ok");
         Until(() => GameObject.Find("Player") != null);
         Frames(1);
+        return GameObject.Find("Player");
+    }
+
+    /// <summary>Into the room and through the name screen.</summary>
+    public static GameObject EnterRoom(string name)
+    {
+        GameObject player = ReachRoom();
         Do("type " + name, "click Start");
         Frames(2);
-        return GameObject.Find("Player");
+        return player;
     }
 
     [Fact]
     public void PlayerEntersTheRoomWearingTheChosenHairAndNamed()
     {
         PlayerPrefs.SetString("playerName", "Saved name");
-        Engine.LoadScene("character_settings");
-        Frames(2);
-        Do("click > 4", "click ok");
-        Until(() => GameObject.Find("Player") != null);
-        Frames(1);
+        GameObject player = ReachRoom();
         Assert.True(Drawn("Saved name"));
-        GameObject player = GameObject.Find("Player");
         Assert.True(player.transform.Find("man_file/man_hair_2").gameObject.activeSelf);
         Assert.False(player.transform.Find("man_file/man_hair_1").gameObject.activeSelf);
 
