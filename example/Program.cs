@@ -68,7 +68,8 @@ public static class Program
             numbers &= float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out f[i]);
         }
         int n;
-        bool counted = w.Length > 2 && int.TryParse(w[w.Length - 1], out n);
+        // A last number is a count, unless the whole text is drawn as it is ("Item 2").
+        bool counted = w.Length > 2 && int.TryParse(w[w.Length - 1], out n) && !Engine.Drawn.Exists(c => c.Text == rest);
         n = counted ? (int)f[w.Length - 1] : 1;
         string text = counted ? rest.Substring(0, rest.LastIndexOf(' ')).TrimEnd() : rest;
         KeyCode key;
@@ -120,6 +121,16 @@ public static class Program
             Engine.SetAxis("Mouse ScrollWheel", f[1]);
             Engine.RunFrame();
         }
+        else if (w[0] == "drag" && w.Length == 4 && numbers)
+        {
+            Vector2 from = new Vector2(f[1], f[2]), to = new Vector2(f[1], f[2] + f[3]);
+            Engine.QueueEvent(EventType.MouseDown, from);
+            Engine.RunFrame();
+            Engine.QueueEvent(EventType.MouseDrag, to, new Vector2(0, f[3]));
+            Engine.RunFrame();
+            Engine.QueueEvent(EventType.MouseUp, to);
+            Engine.RunFrame();
+        }
         else if (w[0] == "screen" && w.Length == 1)
         {
             foreach (Engine.Control c in Engine.Drawn)
@@ -128,10 +139,20 @@ public static class Program
                 Console.WriteLine("  {0} {1},{2},{3},{4} \"{5}\"", c.Kind, r.x, r.y, r.width, r.height, c.Text);
             }
         }
+        else if (w[0] == "scene" && w.Length == 1)
+        {
+            foreach (GameObject go in Engine.Objects)
+            {
+                if (go.transform.parent == null)
+                {
+                    Show(go, "  ");
+                }
+            }
+        }
         else
         {
             Console.WriteLine("commands: frames N | click TEXT [K] | press TEXT N | type TEXT | key NAME | hold NAME N"
-                + " | touch X Y DX DY N | wheel D | screen");
+                + " | touch X Y DX DY N | wheel D | drag X Y DY | screen | scene");
         }
     }
 
@@ -143,12 +164,57 @@ public static class Program
         }
     }
 
-    /// <summary>The k-th drawn button with exactly this text; press also takes a RepeatButton.</summary>
+    /// <summary>
+    /// An active object (the editor's Hierarchy): its name, position, euler angles and what its
+    /// Animator, TextMesh, AudioSource and Renderer show, then its children, indented.
+    /// </summary>
+    static void Show(GameObject go, string indent)
+    {
+        if (!go.activeSelf)
+        {
+            return;
+        }
+        string line = indent + go.name + " " + go.transform.position + " " + go.transform.eulerAngles;
+        Animator animator = go.GetComponent<Animator>();
+        if (animator != null)
+        {
+            line += " AnimationIndex " + animator.GetInteger("AnimationIndex");
+        }
+        TextMesh textMesh = go.GetComponent<TextMesh>();
+        if (textMesh != null)
+        {
+            line += " text \"" + textMesh.text + "\"";
+        }
+        AudioSource audio = go.GetComponent<AudioSource>();
+        if (audio != null)
+        {
+            line += " clip " + (audio.clip != null ? audio.clip.name : "none") + (audio.isPlaying ? " playing" : " stopped");
+        }
+        Renderer renderer = go.GetComponent<Renderer>();
+        if (renderer != null)
+        {
+            Texture texture = renderer.material.GetTexture("_MainTex");
+            line += " _MainTex " + (texture != null ? texture.name : "none");
+        }
+        Console.WriteLine(line);
+        foreach (GameObject child in Engine.Objects)
+        {
+            if (child.transform.parent == go.transform)
+            {
+                Show(child, indent + "  ");
+            }
+        }
+    }
+
+    /// <summary>
+    /// The k-th drawn button with exactly this text, or box (MyGUI's buttons are drawn as boxes);
+    /// press also takes a RepeatButton.
+    /// </summary>
     static Engine.Control Find(string text, int k, bool repeat)
     {
         foreach (Engine.Control c in Engine.Drawn)
         {
-            if (c.Text == text && (c.Kind == "Button" || repeat && c.Kind == "RepeatButton") && --k == 0)
+            if (c.Text == text && (c.Kind == "Button" || c.Kind == "Box" || repeat && c.Kind == "RepeatButton") && --k == 0)
             {
                 return c;
             }

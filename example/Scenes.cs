@@ -1,4 +1,6 @@
 // The Unity editor's part: the game's scenes, built in code.
+using ElnoZa.Core;
+using MyGUI;
 using Photon.Pun;
 using PhotonForAndroid;
 using UnityEngine;
@@ -14,6 +16,7 @@ public static class Scenes
         Engine.RegisterScene("language", Language);
         Engine.RegisterScene("Info", InfoScreen);
         Engine.RegisterScene("bundleVersionChecker", BundleVersionChecker);
+        Engine.RegisterScene("library", Library);
     }
 
     public static void Preload()
@@ -97,6 +100,15 @@ public static class Scenes
         Add<BundleVersionAndroid.CheckVersionAndForceToUpdate>();
     }
 
+    /// <summary>The parts no game scene starts: the studio core's cheats and MyGUI's scroll list.</summary>
+    public static void Library()
+    {
+        CheatsModl.Singleton.ActionTestAdsEnabled += () => Debug.Log("Test ads enabled: " + CheatsModl.Singleton.TestAdsEnabled);
+        CheatsModl.Singleton.ActionUnlocked += CheatsServ.Singleton.ToggleTestAdsEnabled;
+        CheatsServ.Singleton.Init();
+        Add<ScrollList>();
+    }
+
     /// <summary>The character: "man_file" and "woman_file", each with an Animator and its "dress" parts.</summary>
     public static GameObject Model(string name)
     {
@@ -137,6 +149,28 @@ public static class Scenes
         camera.AddComponent<Camera>();
         camera.transform.position = position;
         camera.transform.rotation = rotation;
+    }
+
+    /// <summary>Twenty MyGUI buttons in a list scrolled by dragging; logs the one clicked.</summary>
+    class ScrollList : MonoBehaviour
+    {
+        const int Count = 20;
+        const float ItemHeight = 40;
+
+        void OnGUI()
+        {
+            VelvavelGUI.scrollArea.y = Count * ItemHeight;
+            VelvavelGUI.BeginScrolView(new Rect(20, 20, 300, 400));
+            for (int i = 0; i < Count; i++)
+            {
+                string text = "Item " + (i + 1);
+                if (VelvavelGUI.ButtonScrollAdapted(new Rect(0, i * ItemHeight, 273, ItemHeight), text))
+                {
+                    Debug.Log(text);
+                }
+            }
+            GUI.EndScrollView();
+        }
     }
 
     /// <summary>Builds the "PhotonForAndroid/photonPlayer" prefab.</summary>

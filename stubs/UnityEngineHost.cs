@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop, written for this project; it is not Unity's code.
 // Engine is NOT Unity API: it does the Unity editor's part for the host (example, tests):
 // registering scenes built in code, loading them, running frames, feeding input, reading what the
-// GUI drew and resetting everything. The whole engine is static.
+// GUI drew, listing the objects and resetting everything. The whole engine is static.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -34,6 +34,9 @@ public static class Engine
 
     public static event Action<string> SceneLoaded;
     public static List<Control> Drawn { get; private set; } = new();
+
+    /// <summary>The live objects, in the order they were made (DontDestroyOnLoad ones included).</summary>
+    public static IReadOnlyList<GameObject> Objects => objects;
 
     public static void RegisterScene(string name, Action builder) => scenes[LastPart(name)] = builder;
 
