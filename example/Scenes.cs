@@ -100,13 +100,15 @@ public static class Scenes
         Add<BundleVersionAndroid.CheckVersionAndForceToUpdate>();
     }
 
-    /// <summary>The parts no game scene starts: the studio core's cheats and MyGUI's scroll list.</summary>
+    /// <summary>The parts no game scene starts: the studio core's cheats, MyGUI's scroll list and a localized sound.</summary>
     public static void Library()
     {
         CheatsModl.Singleton.ActionTestAdsEnabled += () => Debug.Log("Test ads enabled: " + CheatsModl.Singleton.TestAdsEnabled);
         CheatsModl.Singleton.ActionUnlocked += CheatsServ.Singleton.ToggleTestAdsEnabled;
         CheatsServ.Singleton.Init();
         Add<ScrollList>();
+        LocalizationPC.LoadAndPlaySound.LanguargeFolder = LocalizationPC.AdditionalDataFolder.LocalizationFolderPath + "English/";
+        new LocalizationPC.LoadAndPlaySound().LoadFromPath(LE_Audio_Dilogs_CHAPTER_1_1.SPEAK_1 + ".wav");
     }
 
     /// <summary>The character: "man_file" and "woman_file", each with an Animator and its "dress" parts.</summary>
