@@ -16,6 +16,12 @@ public class GameClassesTests : GameTest
         ReadFromXMLToDictionary.LanguargeFolder = "Additional data/Localization/Русский/";
         Assert.Equal("Спасибо, что играете!", Localizator.I.String(LE_XML_info.THANK_YOU));
         Assert.Equal("Key not found", Localizator.I.String(LE_XML_common.PLAY));
+
+        ReadFromXMLToDictionary reader = new ReadFromXMLToDictionary("LE_XML_info");
+        reader.Read();
+        ReadFromXMLToDictionary.LanguargeFolder = "Additional data/Localization/English/";
+        reader.Read();
+        Assert.Equal("Thank you for playing!", reader.GetByKey(LE_XML_info.THANK_YOU));
     }
 
     [Fact]

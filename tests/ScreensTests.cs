@@ -118,6 +118,9 @@ public class ScreensTests : GameTest
         Engine.LoadScene("language");
         Until(() => Button("Русский"));
         Assert.Equal(top - 10, Top("Русский"));
+        Do("wheel -1", "wheel -1", "wheel -1");
+        Rect last = Engine.Drawn.First(c => c.Kind == "Button" && c.Text == "Русский").Rect;
+        Assert.True(last.y + last.height <= Screen.height);
     }
 
     [Fact]

@@ -130,10 +130,11 @@ namespace LocalizationPC
 
 		private void ProcessingGUIButtons()
 		{
-			// This must be set before IsDraw is true, or Length throws on null. The block is
-			// centred vertically: with 4 buttons on a 600 px screen, it runs from 200 to 400.
+			// This must be set before IsDraw is true, or Length throws on null. The block, gaps
+			// included, is centred vertically: with 4 buttons on a 600 px screen, it runs from 191
+			// to 409.
 			int countButtons = arrayOfLanguarges.Length;
-			int heightAllBtns = countButtons * buttonHeight;
+			int heightAllBtns = countButtons * buttonHeight + (countButtons - 1) * verticalOffset;
 			int startHeightForGUI = UnityEngine.Screen.height/2 - heightAllBtns/2;
 			int endHeightForGUI = UnityEngine.Screen.height/2 + heightAllBtns/2;
 
@@ -169,8 +170,7 @@ namespace LocalizationPC
 			#region - SHOW BUTTONS -
 			for(int i = 0; i < countButtons; i++)
 			{
-				// Each button also moves down by verticalOffset*i, so the real list is taller than
-				// heightAllBtns by 6 px per gap.
+				// Each button also moves down by verticalOffset*i, the gaps that heightAllBtns counts.
 				int buttonPosY = startHeightForGUI + (i*buttonHeight) + scrollOffset;
 					
 				if(GUI.Button(new Rect(UnityEngine.Screen.width/2 - buttonWidth/2, 

@@ -51,6 +51,7 @@ namespace LocalizationPC
 			{
 				Debug.LogError("Load sound www error: "+ www.error);
 				loadingFinishedOrError = true;				
+				www.Dispose();
 			}
 			else 
 			{

@@ -49,9 +49,8 @@ namespace LocalizationPC
 	        TinyXmlReader xmlReader = new TinyXmlReader(textAsset.ToString());
 	        while (xmlReader.Read())
 	        {	            
-				// Dictionary.Add throws on a repeated tag, and calling Read twice repeats every
-				// tag.
-				if (xmlReader.isOpeningTag) dictionaryFromXML.Add(xmlReader.tagName, xmlReader.content);
+				// A repeated tag, or calling Read again, replaces the earlier text.
+				if (xmlReader.isOpeningTag) dictionaryFromXML[xmlReader.tagName] = xmlReader.content;
 	        }
 	    } //Read() --------------------
     }
