@@ -153,9 +153,11 @@ namespace BundleVersionAndroid
                 GUI.Label(new Rect(pos.x, pos.y, Screen.width - pos.x * 2, Screen.height - pos.y * 2), displayString);
 
                 // This runs on every OnGUI call. A parse failure leaves the target unchanged and
-                // records an error code, and from the next call on the error screen takes over.
+                // records an error code, so nothing is compared, and from the next call on the
+                // error screen takes over.
                 GetSimplifiedVersionTry(Application.version, ref curentVersionFloat);
                 GetSimplifiedVersionTry(LoadBundleVersionFromWWW.Instance.BundleVersion, ref versionFromInternetFloat);
+                if (fatalError.Length > 0) return;
                 
                 if(curentVersionFloat == versionFromInternetFloat || (curentVersionFloat > versionFromInternetFloat))
                 {
