@@ -259,6 +259,11 @@ namespace MyGUI
                                 touchBegan[touch.fingerId] = false;
                                 toReturn = EnButtonState.UP_ON_DOWN_RECT;
                             }
+                            if (touch.phase == TouchPhase.Canceled)
+                            {
+                                touchBegan[touch.fingerId] = false;
+                                toReturn = EnButtonState.UP_OUT_OF_BUTTON;
+                            }
                         }
                         else
                         {
@@ -273,7 +278,7 @@ namespace MyGUI
                     }
                     else
                     {
-                        // Cancellation is only handled for fingers that pressed another button.
+                        // A canceled finger that pressed another button is released here too.
                         if (touch.phase == TouchPhase.Canceled)
                         {
                             toReturn = EnButtonState.UP_OUT_OF_BUTTON;
@@ -413,8 +418,8 @@ namespace MyGUI
             SkinMy.settings.tripleClickSelectsLine = true;
 
             SkinMy.settings.cursorColor = Color.white;
-            // A negative flash speed is used here so the cursor does not blink.
-            SkinMy.settings.cursorFlashSpeed = -1.0f;
+            // A flash speed of zero keeps the cursor from blinking.
+            SkinMy.settings.cursorFlashSpeed = 0f;
             SkinMy.settings.selectionColor = new Color(255.0f / 255.0f, 98.0f / 255.0f, 0.0f / 255.0f, 178.0f / 255.0f);
 
 
@@ -639,6 +644,11 @@ namespace MyGUI
                             {
                                 touchBegan[touch.fingerId] = false;
                                 toReturn = EnButtonState.UP_ON_DOWN_RECT;
+                            }
+                            if (touch.phase == TouchPhase.Canceled)
+                            {
+                                touchBegan[touch.fingerId] = false;
+                                toReturn = EnButtonState.UP_OUT_OF_BUTTON;
                             }
                         }
                         else
