@@ -51,6 +51,7 @@ public static class Scenes
         PlayVideoMobile video = screen.AddComponent<PlayVideoMobile>();
         video.number_of_stills = 3;
         video.fps = 10;
+        video.Loop = true;
 
         GameObject music = new GameObject("music");
         AutoplaySounds sounds = music.AddComponent<AutoplaySounds>();

@@ -43,6 +43,7 @@ public class PlayVideoMobile:MonoBehaviour
                 stills = 0;
                 startTime = Time.time;
                 iLoop = 0;
+                play = Loop;
                 return;
             }
             Texture newTexture = movie_stills[iLoop];
