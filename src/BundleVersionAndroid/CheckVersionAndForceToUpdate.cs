@@ -11,8 +11,8 @@ namespace BundleVersionAndroid
         /// <summary>
         /// Both stay -1 until a version string parses.
         /// </summary>
-        private int curentVersionFloat = -1;
-        private int versionFromInternetFloat = -1;
+        private int curentVersionSimplified = -1;
+        private int versionFromInternetSimplified = -1;
 
         private string fatalError = "";
 
@@ -155,17 +155,17 @@ namespace BundleVersionAndroid
                 // This runs on every OnGUI call. A parse failure leaves the target unchanged and
                 // records an error code, so nothing is compared, and from the next call on the
                 // error screen takes over.
-                GetSimplifiedVersionTry(Application.version, ref curentVersionFloat);
-                GetSimplifiedVersionTry(LoadBundleVersionFromWWW.Instance.BundleVersion, ref versionFromInternetFloat);
+                GetSimplifiedVersionTry(Application.version, ref curentVersionSimplified);
+                GetSimplifiedVersionTry(LoadBundleVersionFromWWW.Instance.BundleVersion, ref versionFromInternetSimplified);
                 if (fatalError.Length > 0) return;
                 
-                if(curentVersionFloat == versionFromInternetFloat || (curentVersionFloat > versionFromInternetFloat))
+                if(curentVersionSimplified == versionFromInternetSimplified || (curentVersionSimplified > versionFromInternetSimplified))
                 {
                     // A newer installed version than the published one is reported at most once
                     // per screen instance.
                     if(!velvavelYouForgot_errorWasSent)
                     {
-                        if (curentVersionFloat > versionFromInternetFloat)
+                        if (curentVersionSimplified > versionFromInternetSimplified)
                         {
                             SendErrorToWeb.Instance.Send(" \nИван, ты забыл обновить версию игры на хостинге. Поставь версию: " + Application.version);
                             velvavelYouForgot_errorWasSent = true;

@@ -39,9 +39,9 @@ namespace PhotonForAndroid
             // Only creates the container if none exists, so the handler is never duplicated.
             if (GameObject.Find("PHOTON CONTAINER") == null)
             {
-                GameObject photonContainer2 = new GameObject("PHOTON CONTAINER");
+                GameObject photonContainer = new GameObject("PHOTON CONTAINER");
 
-                photonContainer2.AddComponent<NetworkDataHendler>();
+                photonContainer.AddComponent<NetworkDataHendler>();
             }
         }
 

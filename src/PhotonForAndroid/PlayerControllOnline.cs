@@ -189,27 +189,27 @@ namespace PhotonForAndroid
 
         private void AndroidMove()
         {
-            foreach (Touch a in Input.touches)
+            foreach (Touch touch in Input.touches)
             {
                 // A touch on the right half of the screen turns the view; any other touch walks.
                 // With several fingers, each one contributes independently in the same frame.
-                if (a.position.x > Screen.width / 2)
+                if (touch.position.x > Screen.width / 2)
                 {
                     // Horizontal slide turns the whole avatar. Vertical slide only tilts the
                     // camera, so the body never pitches.
-                    transformMy.Rotate(0, ( IndependentSlide.X_SpeedDependent(a) * Sensitivity_CameraSlideRotation),0);
+                    transformMy.Rotate(0, ( IndependentSlide.X_SpeedDependent(touch) * Sensitivity_CameraSlideRotation),0);
                     RotateCameraVerticly(
                         
-                            (IndependentSlide.Y_SpeedDependent(a)) * Sensitivity_CameraSlideRotation);
+                            (IndependentSlide.Y_SpeedDependent(touch)) * Sensitivity_CameraSlideRotation);
                 }
                 else
                 {
                     
-                    if (a.phase == TouchPhase.Began) // Ходим только при нажатии на джойстик
+                    if (touch.phase == TouchPhase.Began) // Ходим только при нажатии на джойстик
                     {
                         LevelManagerRoom1Online.Instance.PlayWalkAnimation();
                     }
-                    if (a.phase == TouchPhase.Ended) // Не ходим, если нажасие закончилось
+                    if (touch.phase == TouchPhase.Ended) // Не ходим, если нажасие закончилось
                     {
                         LevelManagerRoom1Online.Instance.PlayIdleAnimation();
                     }
