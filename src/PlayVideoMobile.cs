@@ -34,8 +34,6 @@ public class PlayVideoMobile:MonoBehaviour
     {
         if (movie_stills.Length > number_of_stills-3)
         {
-            float loopDuration = 1 / (float)fps;
-
             int iLoop=(int)((Time.time - startTime) * fps);
 
             if (iLoop > number_of_stills)

@@ -22,17 +22,11 @@ public class PlayerControl : MonoBehaviour
 	{
 		get
 		{
-			PlayerControl retVal = null;
 			if (instance == null) 
 			{
 				Debug.LogError("Instance == null");
-				retVal = null;
 			} 
-			else 
-			{
-				retVal = instance;
-			}
-			return retVal;
+			return instance;
 		}
 	}
 
@@ -166,7 +160,6 @@ public class PlayerControl : MonoBehaviour
         if ((Input.GetKey(KeyCode.D)) || (Input.GetKey(KeyCode.RightArrow)) || KeySimulatedAFL_D)
             transform.Rotate(0f, rotateSpeed * Time.deltaTime, 0);
 
-        Vector3 camPos = new Vector3(starCamRot.x, transform.rotation.eulerAngles.y, starCamRot.z);
         // A fixed 0.1 factor closes 10% of the remaining gap each Update, so the follow speed
         // depends on frame rate.
         cameraObj.transform.rotation = Quaternion.Slerp(cameraObj.transform.rotation, cameraPivitPointObj.transform.rotation, 0.1f);

@@ -24,7 +24,7 @@ namespace PhotonForAndroid
             // position and rotation.
             player = PhotonNetwork.Instantiate(
                 playerPathInResources,
-                base.transform.position, base.transform.rotation, 0);
+                transform.position, transform.rotation, 0);
 
             player.name = "Player";
             player.tag = "Player";

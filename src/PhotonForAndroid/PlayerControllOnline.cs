@@ -65,17 +65,7 @@ namespace PhotonForAndroid
         {
             get
             {
-                PlayerControllOnline result = null;
-
-                if (instance == null)
-                {
-                    result = null;
-                }
-                else
-                {
-                    result = instance;
-                }
-                return result;
+                return instance;
             }
         }
         [HideInInspector]
