@@ -50,14 +50,14 @@ public class GUIDance
 		curentScale -= numberOfButtons;
 		if (curentScale < 0) 
 		{
-			curentScale = 5;
+			curentScale = numberOfButtons;
 		}
 	}
 	void ShiftScaleRight()
 	{
 		
 		curentScale += numberOfButtons;
-		if (curentScale > 5) 
+		if (curentScale > numberOfButtons) 
 		{
 			curentScale = 0;
 		}
